@@ -1,0 +1,11 @@
+namespace BellaTro.Views.Navigation
+{
+    /// <summary>
+    /// Selects the navigation bar style a hosted page shows.
+    /// </summary>
+    public enum CustomNavigationBarTypes
+    {
+        Normal,
+        Transparent
+    }
+}

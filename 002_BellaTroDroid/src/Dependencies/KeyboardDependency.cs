@@ -1,0 +1,27 @@
+using Android.App;
+using Android.Content;
+using Android.Views.InputMethods;
+using BellaTro.Dependencies;
+using Xamarin.Forms;
+
+namespace BellaTro.Droid.Dependencies
+{
+	public class KeyboardDependency : IKeyboardDependency
+	{
+		public void DismissKeyboard()
+		{
+			var context = Forms.Context;
+			var inputMethodManager = context.GetSystemService(Context.InputMethodService) as InputMethodManager;
+			if (inputMethodManager != null && context is Activity)
+			{
+				var activity = context as Activity;
+				// CurrentFocus may be null, so the token can be null when nothing in the activity
+				// holds focus.
+				var token = (context as Activity).CurrentFocus?.WindowToken;
+				inputMethodManager.HideSoftInputFromWindow(token, HideSoftInputFlags.None);
+				// Clearing focus after hiding keeps a focused field from reopening the keyboard.
+				activity.Window.DecorView.ClearFocus();
+			}
+		}
+	}
+}
