@@ -36,9 +36,9 @@ namespace BellaTro.Services
 
         /// <summary>
         /// Resolved lazily, so the INavigation is not created until the first push or pop outside
-        /// the tabbed page.
+        /// the tabbed page. Each new login page replaces it, so pushes land on the page on screen.
         /// </summary>
-        readonly Lazy<INavigation> _navigation;
+        Lazy<INavigation> _navigation;
         readonly IViewFactory _viewFactory;
 
         #endregion
@@ -66,6 +66,7 @@ namespace BellaTro.Services
             // therefore take the lazy-navigation branch.
             var navPage = new NavigationPage(view);
             Application.Current.MainPage = navPage;
+            _navigation = new LazyInject(() => navPage.Navigation);
         }
 
         /// <summary>Change the app's main page to the HOME tab page.</summary>

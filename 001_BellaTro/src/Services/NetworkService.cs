@@ -59,7 +59,7 @@ namespace BellaTro.Services
             // If the token type is "Authorization", ensure either a valid
             // "Authorization Token" or "Refresh Token" exist before proceeding.
             // If NEITHER exist, navigate to login.
-            if (RequestModel.TokenType == LORRITORTokenTypes.Authorization)
+            if (RequestModel.TokenType == ESITokenTypes.Authorization)
                 if (!await RefreshUserIfRequired()) return default;
 
             using (var ClientHandler = new HttpClientHandler { AutomaticDecompression = DecompressionMethods.GZip | DecompressionMethods.Deflate })
@@ -70,7 +70,7 @@ namespace BellaTro.Services
                 {
                     if (RequestModel.Content != null) await RequestModel.Content.ReadAsStringAsync();
 
-                    if (RequestModel.TokenType != LORRITORTokenTypes.None)
+                    if (RequestModel.TokenType != ESITokenTypes.None)
                     {
                         // The token is read after any refresh above, so a freshly stored
                         // authorization token is the one sent.
@@ -109,12 +109,12 @@ namespace BellaTro.Services
         /// <param name="Headers">Used to create custom headers.</param>
         /// <returns>Instance of HTTP response message.</returns>
         public async Task<HttpResponseMessage> SendRequest
-            (HttpMethod Method, Uri Url, ByteArrayContent Content = null, LORRITORTokenTypes TokenType = LORRITORTokenTypes.None, Dictionary<string, string> Headers = null)
+            (HttpMethod Method, Uri Url, ByteArrayContent Content = null, ESITokenTypes TokenType = ESITokenTypes.None, Dictionary<string, string> Headers = null)
         {
             // If the token type is "Authorization", ensure either a valid
             // "Authorization Token" or "Refresh Token" exist before proceeding.
             // If NEITHER exist, navigate to login.
-            if (TokenType == LORRITORTokenTypes.Authorization)
+            if (TokenType == ESITokenTypes.Authorization)
                 if (!await RefreshUserIfRequired()) return null;
 
             using (var ClientHandler = new HttpClientHandler { AutomaticDecompression = DecompressionMethods.GZip | DecompressionMethods.Deflate })
@@ -125,7 +125,7 @@ namespace BellaTro.Services
                 {
                     if (Content != null) await Content.ReadAsStringAsync();
 
-                    if (TokenType != LORRITORTokenTypes.None)
+                    if (TokenType != ESITokenTypes.None)
                     {
                         var token = (await _securityService.GetTokenAsync(TokenType)).Token;
                         Client.DefaultRequestHeaders.Add("Authorization", NetworkConstants.HeaderValue_Authorization(token));
@@ -174,10 +174,10 @@ namespace BellaTro.Services
         /// <returns>True if the API session exists or could be re-established.</returns>
         async Task<bool> RefreshUserIfRequired()
         {
-            var AuthTokenValid = await _securityService.IsTokenValidAsync(LORRITORTokenTypes.Authorization);
+            var AuthTokenValid = await _securityService.IsTokenValidAsync(ESITokenTypes.Authorization);
             // The refresh token is checked first. If it is invalid, the user goes to login even
             // when the authorization token is still valid.
-            if (!await _securityService.IsTokenValidAsync(LORRITORTokenTypes.Refresh))
+            if (!await _securityService.IsTokenValidAsync(ESITokenTypes.Refresh))
             {
                 _navigationService.ChangeMainPageToLogin();
                 await _displayService.DisplayToastNotification(ToastImageTypes.Error, "Your session has expired.");
@@ -203,8 +203,8 @@ namespace BellaTro.Services
                     {
                         // Both tokens are replaced because the refresh response rotates the
                         // refresh token as well.
-                        await _securityService.SetTokenAsync(RefreshResponse.Authorization.Token, RefreshResponse.Authorization.Expiration, LORRITORTokenTypes.Authorization);
-                        await _securityService.SetTokenAsync(RefreshResponse.Refresh.Token, RefreshResponse.Refresh.Expiration, LORRITORTokenTypes.Refresh);
+                        await _securityService.SetTokenAsync(RefreshResponse.Authorization.Token, RefreshResponse.Authorization.Expiration, ESITokenTypes.Authorization);
+                        await _securityService.SetTokenAsync(RefreshResponse.Refresh.Token, RefreshResponse.Refresh.Expiration, ESITokenTypes.Refresh);
                         return true;
                     }
                 }

@@ -15,29 +15,29 @@ namespace BellaTro.Services
         /// <summary>
         /// Token types other than Authorization and Refresh are ignored without error.
         /// </summary>
-        public async Task SetTokenAsync(string Token, DateTime TokenExpiration, LORRITORTokenTypes TokenType)
+        public async Task SetTokenAsync(string Token, DateTime TokenExpiration, ESITokenTypes TokenType)
         {
             switch (TokenType)
             {
-                case LORRITORTokenTypes.Authorization:
+                case ESITokenTypes.Authorization:
                     // The expiry is saved with DateTime.ToString in the current culture and read
                     // back with TryParse in the same culture. Changing the device culture between
                     // the save and the read can make the parse fail.
                     await Task.WhenAll(SecureStorage.SetAsync("AuthorizationToken", Token),
                                        SecureStorage.SetAsync("AuthorizationTokenExpiry", TokenExpiration.ToString()));
                     break;
-                case LORRITORTokenTypes.Refresh:
+                case ESITokenTypes.Refresh:
                     await Task.WhenAll(SecureStorage.SetAsync("RefreshToken", Token),
                                        SecureStorage.SetAsync("RefreshTokenExpiry", TokenExpiration.ToString()));
                     break;
             }
         }
 
-        public async Task<(string Token, DateTime? TokenExpiration)> GetTokenAsync(LORRITORTokenTypes TokenType)
+        public async Task<(string Token, DateTime? TokenExpiration)> GetTokenAsync(ESITokenTypes TokenType)
         {
             switch (TokenType)
             {
-                case LORRITORTokenTypes.Authorization:
+                case ESITokenTypes.Authorization:
 
                     var authToken = await SecureStorage.GetAsync("AuthorizationToken");
                     var authTokenExpiryString = await SecureStorage.GetAsync("AuthorizationTokenExpiry");
@@ -48,7 +48,7 @@ namespace BellaTro.Services
                     DateTime.TryParse(authTokenExpiryString, out DateTime authTokenExpiry);
                     return (authToken, authTokenExpiry);
 
-                case LORRITORTokenTypes.Refresh:
+                case ESITokenTypes.Refresh:
 
                     var refreshToken = await SecureStorage.GetAsync("RefreshToken");
                     var refreshTokenExpiryString = await SecureStorage.GetAsync("RefreshTokenExpiry");
@@ -62,7 +62,7 @@ namespace BellaTro.Services
             }
         }
 
-        public async Task<bool> IsTokenValidAsync(LORRITORTokenTypes TokenType)
+        public async Task<bool> IsTokenValidAsync(ESITokenTypes TokenType)
         {
             (string token, DateTime? expiration) = await GetTokenAsync(TokenType);
             if (String.IsNullOrEmpty(token) || expiration == null) return false;
@@ -71,15 +71,15 @@ namespace BellaTro.Services
             return expiration > DateTime.UtcNow;
         }
 
-        public void RemoveToken(LORRITORTokenTypes TokenType)
+        public void RemoveToken(ESITokenTypes TokenType)
         {
             switch (TokenType)
             {
-                case LORRITORTokenTypes.Authorization:
+                case ESITokenTypes.Authorization:
                     SecureStorage.Remove("AuthorizationToken");
                     SecureStorage.Remove("AuthorizationTokenExpiry");
                     break;
-                case LORRITORTokenTypes.Refresh:
+                case ESITokenTypes.Refresh:
                     SecureStorage.Remove("RefreshToken");
                     SecureStorage.Remove("RefreshTokenExpiry");
                     break;

@@ -4,6 +4,7 @@ using Android.Views.InputMethods;
 using BellaTro.Dependencies;
 using Xamarin.Forms;
 
+[assembly: Dependency(typeof(BellaTro.Droid.Dependencies.KeyboardDependency))]
 namespace BellaTro.Droid.Dependencies
 {
 	public class KeyboardDependency : IKeyboardDependency

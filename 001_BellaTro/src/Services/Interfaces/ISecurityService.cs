@@ -10,7 +10,7 @@ namespace BellaTro.Services.Interfaces
         /// <summary>
         /// The expiration is nullable, so a missing token can come back without a date.
         /// </summary>
-        Task<(string, DateTime?)> GetTokenAsync(ESITokenTypes TokenType);
+        Task<(string Token, DateTime? TokenExpiration)> GetTokenAsync(ESITokenTypes TokenType);
         /// <summary>
         /// Depends on the stored expiration as well as on whether a token exists.
         /// </summary>

@@ -116,7 +116,7 @@ namespace BellaTro.ViewModels.Home
 		            new TypedParameter(typeof(AvailableEventModel), eventDetails),
 	            };
             
-	        await _navigationService.PushPopupAsync<EventInformationPopupViewModel>(parameters: taketr);
+	        await _navigationService.PushPopupAsync<EventInformationPopupViewModel>(true, taketr);
         }
 
 		async Task RequestEventAsync(int EventId)

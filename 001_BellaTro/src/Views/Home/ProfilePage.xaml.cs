@@ -1,4 +1,3 @@
-using BellaTro.Abstractions;
 using BellaTro.ViewModels.Home;
 using Xamarin.Forms;
 

@@ -6,6 +6,8 @@ namespace BellaTro.Views.Navigation
     public enum CustomNavigationBarTypes
     {
         Normal,
-        Transparent
+        Transparent,
+        Custom,
+        Invalid
     }
 }

@@ -3,7 +3,6 @@ using Xamarin.Forms.Xaml;
 using static BellaTro.Constants.DesignConstants;
 using Xamarin.Forms.PlatformConfiguration;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
-using BellaTro.Resources;
 using BellaTro.Constants;
 
 namespace BellaTro.Views.Navigation
@@ -60,7 +59,7 @@ namespace BellaTro.Views.Navigation
         {
             switch (NavigationBarType)
             {
-                case CustomNavigationBarTypes.Default:
+                case CustomNavigationBarTypes.Normal:
                     {
                         BarBackgroundColor = DesignConstants.Color_ESI_Navigation;
                         BarTextColor = Color.White;

@@ -1,5 +1,6 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+using BellaTro.Constants;
 using static BellaTro.Constants.DesignConstants;
 
 namespace BellaTro.Views.Navigation
@@ -32,7 +33,7 @@ namespace BellaTro.Views.Navigation
         /// Pages become tabs in array order. On Android the bottom bar accepts at most five tabs,
         /// and more will throw.
         /// </summary>
-        public CustomTabbedPage(Page[] TabbedPages)
+        public CustomTabbedPage(params Page[] TabbedPages)
         {
             InitializeComponent();
 
