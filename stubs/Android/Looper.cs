@@ -25,12 +25,7 @@ namespace Android.OS
         public event Action WorkDone;
 
         /// <summary>Makes the calling thread the UI thread, with no work or timers pending.</summary>
-        public static Looper PrepareMainLooper()
-        {
-            MainLooper = new Looper();
-            SetSynchronizationContext(MainLooper);
-            return MainLooper;
-        }
+        public static Looper PrepareMainLooper() => MainLooper = new Looper();
 
         public override SynchronizationContext CreateCopy() => this;
 
@@ -40,20 +35,6 @@ namespace Android.OS
             {
                 _work.Enqueue((d, state));
                 Monitor.PulseAll(_lock);
-            }
-        }
-
-        public override void Send(SendOrPostCallback d, object state)
-        {
-            if (Thread.CurrentThread == Thread)
-                d(state);
-            else
-            {
-                using (var done = new ManualResetEventSlim())
-                {
-                    Post(_ => { d(state); done.Set(); }, null);
-                    done.Wait();
-                }
             }
         }
 

@@ -24,7 +24,6 @@ namespace Xamarin.Forms.Platform.Android
     public interface IVisualElementRenderer
     {
         VisualElement Element { get; }
-        AView View { get; }
         void SetElement(VisualElement element);
         /// <summary>Measures the native views within the width, then lays them out.</summary>
         void LayoutNative(int width, int height);
@@ -37,8 +36,6 @@ namespace Xamarin.Forms.Platform.Android
         public TElement Element { get; private set; }
 
         VisualElement IVisualElementRenderer.Element => Element;
-
-        AView IVisualElementRenderer.View => this;
 
         public void SetElement(VisualElement element)
         {

@@ -100,7 +100,7 @@ namespace AndroidDevice
         public string Wait(TimeSpan duration) => OnUiThread(() => _looper.RunFor(duration));
 
         /// <summary>Gives focus to an element, as a touch on a text field does; the element before loses it.</summary>
-        public void Focus(VisualElement element)
+        void Focus(VisualElement element)
         {
             if (_focused != null && _focused != element)
                 Unfocus();
@@ -108,7 +108,7 @@ namespace AndroidDevice
             ((IVisualElementController)element).SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, true);
         }
 
-        public void Unfocus()
+        void Unfocus()
         {
             if (_focused != null)
                 ((IVisualElementController)_focused).SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, false);

@@ -41,8 +41,6 @@ public class ProfileAndSessionTests
         screen = session.Do("answer Ok", "tap Logout");
         Assert.Contains("button LOGIN", screen);
         Assert.Null(SecureStorage.GetAsync("AuthorizationToken").Result);
-        // The login page after a logout is a new one, and pushes land on it.
-        Assert.Contains("< == REGISTER ==", session.Do("tap REGISTER"));
     }
 
     [Fact]

@@ -84,6 +84,10 @@ public class StartAndSignInTests
         // Maryland, the picker's third item, is the API's state 3.
         Assert.Equal(3, profile.StateId);
         Assert.Equal("data:image/png;base64," + Convert.ToBase64String(File.ReadAllBytes(photo)), profile.ProfilePictureBase64);
+
+        // The new account signs in; after its logout the login page is a new one, and pushes land on it.
+        screen = session.Do("type Telephone 7575550123", "type Password secret99", "tap LOGIN", "tab PROFILE", "tap Logout", "tap REGISTER");
+        Assert.Contains("< == REGISTER ==", screen);
     }
 
     [Fact]
