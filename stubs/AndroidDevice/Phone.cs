@@ -10,7 +10,6 @@ using System.Text.RegularExpressions;
 using System.Threading;
 using Android.App;
 using Android.OS;
-using Rg.Plugins.Popup.Pages;
 using Rg.Plugins.Popup.Services;
 using Xamarin.Essentials;
 using Xamarin.Forms;
