@@ -121,12 +121,10 @@ namespace Android.OS
             {
                 if (_work.Count > 0)
                     return;
-                var next = _timers.Count == 0 ? longest : _timers[0].Due - DateTime.UtcNow;
+                var next = longest;
                 foreach (var t in _timers)
                     if (t.Due - DateTime.UtcNow < next)
                         next = t.Due - DateTime.UtcNow;
-                if (next > longest)
-                    next = longest;
                 if (next > TimeSpan.Zero)
                     Monitor.Wait(_lock, next);
             }

@@ -86,7 +86,8 @@ namespace Xamarin.Forms.Platform.Android
             }
         }
 
-        static string TabTitle(Page tab) => tab.Title ?? (tab as NavigationPage)?.RootPage?.Title;
+        /// <summary>A tab's name: its own title, else its navigation root's.</summary>
+        public static string TabTitle(Page tab) => tab.Title ?? (tab as NavigationPage)?.RootPage?.Title;
 
         void Draw(Element element, int depth)
         {

@@ -229,7 +229,7 @@ namespace AndroidDevice
         {
             var tabbed = Activity.Platform.Application.MainPage as TabbedPage
                          ?? throw new PhoneException("No tabs on screen");
-            tabbed.CurrentPage = tabbed.Children.FirstOrDefault(tab => string.Equals(tab.Title ?? (tab as NavigationPage)?.RootPage?.Title, title, StringComparison.OrdinalIgnoreCase))
+            tabbed.CurrentPage = tabbed.Children.FirstOrDefault(tab => string.Equals(TextScreen.TabTitle(tab), title, StringComparison.OrdinalIgnoreCase))
                                  ?? throw new PhoneException("No tab " + title);
         }
 
@@ -271,8 +271,8 @@ namespace AndroidDevice
                 case AlertArguments a when Is(a.Accept) || Is(a.Cancel):
                     a.SetResult(Is(a.Accept));
                     break;
-                case ActionSheetArguments sheet when sheet.Buttons.Append(sheet.Destruction).Append(sheet.Cancel).Any(Is):
-                    sheet.SetResult(new[] { sheet.Destruction, sheet.Cancel }.Concat(sheet.Buttons).First(Is));
+                case ActionSheetArguments sheet when sheet.Buttons.Append(sheet.Destruction).Append(sheet.Cancel).FirstOrDefault(Is) is string chosen:
+                    sheet.SetResult(chosen);
                     break;
                 case PromptArguments prompt when Is(prompt.Accept) || Is(prompt.Cancel):
                     prompt.SetResult(Is(prompt.Accept) ? text : null);

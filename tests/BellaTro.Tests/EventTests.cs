@@ -23,8 +23,7 @@ public class EventTests
         Assert.Contains("row 2:\n    " + Date(festival), screen);
 
         // The server lists a new event last; the app lists it by its start, first.
-        var tomorrow = DateTime.UtcNow.Date.AddDays(1).AddHours(20);
-        session.Store.Events.Add(new ServerEvent(99, "Rooftop Gala", "Sky Deck", "1 Main St", tomorrow, tomorrow.AddHours(4), DateTime.UtcNow, "Black tie."));
+        session.AddGala();
         screen = session.Do("refresh");
         Assert.True(screen.IndexOf("Rooftop Gala") < screen.IndexOf("Harbor Lights Concert"));
 

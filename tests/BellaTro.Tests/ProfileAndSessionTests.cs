@@ -1,8 +1,5 @@
-extern alias api;
-
 using BellaTro.Enumerations;
 using BellaTro.Services;
-using api::BellaTroApi;
 using Xamarin.Essentials;
 using Xunit;
 
@@ -53,8 +50,7 @@ public class ProfileAndSessionTests
         var refresh = security.GetTokenAsync(ESITokenTypes.Refresh).Result.Token;
         security.SetTokenAsync(authorization, DateTime.UtcNow.AddMinutes(-1), ESITokenTypes.Authorization).Wait();
 
-        var tomorrow = DateTime.UtcNow.Date.AddDays(1).AddHours(20);
-        session.Store.Events.Add(new ServerEvent(99, "Rooftop Gala", "Sky Deck", "1 Main St", tomorrow, tomorrow.AddHours(4), DateTime.UtcNow, "Black tie."));
+        session.AddGala();
         Assert.Contains("label: Rooftop Gala", session.Do("refresh"));
         Assert.True(security.IsTokenValidAsync(ESITokenTypes.Authorization).Result);
         Assert.NotEqual(authorization, security.GetTokenAsync(ESITokenTypes.Authorization).Result.Token);

@@ -42,6 +42,13 @@ public sealed class Session : IDisposable
         return Phone.Execute("tap LOGIN");
     }
 
+    /// <summary>Adds an event, Rooftop Gala, that starts tomorrow evening and was added just now.</summary>
+    public void AddGala()
+    {
+        var tomorrow = DateTime.UtcNow.Date.AddDays(1).AddHours(20);
+        Store.Events.Add(new ServerEvent(99, "Rooftop Gala", "Sky Deck", "1 Main St", tomorrow, tomorrow.AddHours(4), DateTime.UtcNow, "Black tie."));
+    }
+
     /// <summary>Runs the commands in order and returns the last screen.</summary>
     public string Do(params string[] commands) => commands.Aggregate("", (_, command) => Phone.Execute(command));
 
