@@ -75,5 +75,13 @@ public class ProfileAndSessionTests
 
         Assert.Contains("popup:", session.Do("tap LOGIN"));
         Assert.DoesNotContain("popup:", session.Phone.Wait(TimeSpan.FromSeconds(3.5)));
+
+        // A toast that runs out under the comment editor leaves, and the editor stays open.
+        session.Do($"type Telephone {Session.Telephone}", $"type Password {Session.Password}", "tap LOGIN", "tap 2");
+        screen = session.Do("tab REQUESTED", "tap COMMENTS", "tap 1", "type editor Still here");
+        Assert.Contains("successfully requested.", screen);
+        screen = session.Phone.Wait(TimeSpan.FromSeconds(3.5));
+        Assert.DoesNotContain("successfully requested.", screen);
+        Assert.Contains("editor: Still here", screen);
     }
 }

@@ -1,7 +1,8 @@
 using System;
+using System.Linq;
 using System.Threading.Tasks;
 using BellaTro.Enumerations;
-using BellaTro.Services.Interfaces;
+using Rg.Plugins.Popup.Services;
 using Xamarin.Forms;
 
 namespace BellaTro.ViewModels.Popup
@@ -20,7 +21,6 @@ namespace BellaTro.ViewModels.Popup
 
         #region -- Private Properties --
 
-        readonly INavigationService _navigationService;
         bool _closed;
 
         #endregion
@@ -30,10 +30,8 @@ namespace BellaTro.ViewModels.Popup
         /// <summary>
         /// The parameter names are those DisplayService passes as named parameters.
         /// </summary>
-        public ToastNotificationPopupViewModel(INavigationService navigationService, ToastImageTypes ImageType, string Message, TimeSpan Duration)
+        public ToastNotificationPopupViewModel(ToastImageTypes ImageType, string Message, TimeSpan Duration)
         {
-            _navigationService = navigationService;
-
             NotificationImage = ImageType == ToastImageTypes.Success ? "success_icon" : "error_icon";
             NotificationMessage = Message;
 
@@ -51,15 +49,17 @@ namespace BellaTro.ViewModels.Popup
         #region -- Private helpers --
 
         /// <summary>
-        /// Closes once: the timer that fires after a tap has closed the toast does nothing.
+        /// Closes once, removing this toast's own popup and leaving any popup above it open: the
+        /// timer that fires after a tap has closed the toast does nothing.
         /// </summary>
         async Task CloseAsync()
         {
-            if (_closed)
+            var popup = PopupNavigation.Instance.PopupStack.FirstOrDefault(page => page.BindingContext == this);
+            if (_closed || popup == null)
                 return;
 
             _closed = true;
-            await _navigationService.PopPopupAsync(true);
+            await PopupNavigation.Instance.RemovePageAsync(popup, true);
         }
 
         #endregion
