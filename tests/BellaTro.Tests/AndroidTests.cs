@@ -4,6 +4,7 @@ using Android.Widget;
 using BellaTro.Views.Navigation;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
+using Xamarin.Forms.Platform.Android.AppCompat;
 using Xunit;
 
 namespace BellaTro.Tests;
@@ -27,9 +28,12 @@ public class AndroidTests
         Assert.Contains("entry Telephone: 7575550100  underline #FFFFFFFF\n", screen);
         Assert.Contains("(keyboard)", screen);
 
-        session.Do("tap LOGIN", "tab REQUESTED", "tap COMMENTS");
+        session.Do("tap LOGIN", "tab REQUESTED");
         var tabs = (CustomTabbedPage)Application.Current.MainPage;
-        var toolbar = ((ViewGroup)Platform.GetRenderer(tabs.CurrentPage)).FindViewById<Toolbar>(2131230910);
+        var toolbar = ((ViewGroup)Platform.GetRenderer(tabs.CurrentPage)).FindViewById<Toolbar>(NavigationPageRenderer.ToolbarId);
+        // Generated ids can differ from one build to the next; the renderer finds its toolbar all the same.
+        toolbar.Id = NavigationPageRenderer.ToolbarId + 1;
+        session.Do("tap COMMENTS");
         var bar = Enumerable.Range(0, toolbar.ChildCount).Select(toolbar.GetChildAt).ToList();
         var title = bar.OfType<TextView>().Single();
         Assert.Equal("EVENT DETAILS", title.Text);

@@ -56,6 +56,15 @@ public class ProfileAndSessionTests
         Assert.NotEqual(authorization, security.GetTokenAsync(ESITokenTypes.Authorization).Result.Token);
         Assert.NotEqual(refresh, security.GetTokenAsync(ESITokenTypes.Refresh).Result.Token);
 
+        // Loads started together, as the splash and login pages start them, share one refresh.
+        authorization = security.GetTokenAsync(ESITokenTypes.Authorization).Result.Token;
+        security.SetTokenAsync(authorization, DateTime.UtcNow.AddMinutes(-1), ESITokenTypes.Authorization).Wait();
+        var network = new NetworkService(null, security, null);
+        var users = new UserService(null, network, security, null);
+        Task.WhenAll(users.LoadUserProfileAsync(), new EventService(network).LoadAvailableEventsAsync(), new EventService(network).LoadRequestedEventsAsync()).Wait();
+        Assert.Equal("Alex", users.GetUserProfile().FirstName);
+        Assert.Contains("label: Rooftop Gala", session.Do("refresh"));
+
         refresh = security.GetTokenAsync(ESITokenTypes.Refresh).Result.Token;
         security.SetTokenAsync(refresh, DateTime.UtcNow.AddMinutes(-1), ESITokenTypes.Refresh).Wait();
         var screen = session.Do("refresh");

@@ -74,7 +74,8 @@ public class ServiceRuleTests
                        null, Failed<InformationResponseModel>());
         for (var load = 0; load < 3; load++)
             users.LoadUserProfileAsync().Wait();
-        // The API's state 1 comes back as the picker's index 0.
+        // The API's state 1 comes back as the picker's index 0, however often the profile is read.
+        users.GetUserProfile();
         var cached = users.GetUserProfile();
         Assert.Equal(("Alex", 0), (cached.FirstName, cached.StateId));
     }

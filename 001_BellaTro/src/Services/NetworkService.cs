@@ -12,6 +12,7 @@ using System;
 using System.Collections.Generic;
 using System.Net;
 using System.Net.Http;
+using System.Threading;
 using System.Threading.Tasks;
 
 namespace BellaTro.Services
@@ -27,6 +28,7 @@ namespace BellaTro.Services
         readonly INavigationService _navigationService;
         readonly ISecurityService _securityService;
         readonly IDisplayService _displayService;
+        readonly SemaphoreSlim _refreshLock = new SemaphoreSlim(1, 1);
 
         #endregion
 
@@ -187,8 +189,13 @@ namespace BellaTro.Services
             if (AuthTokenValid) return true;
             else
             {
+                // One refresh at a time: the refresh token rotates, so a request that waited here
+                // uses the authorization token the first refresh stored.
+                await _refreshLock.WaitAsync();
                 try
                 {
+                    if (await _securityService.IsTokenValidAsync(ESITokenTypes.Authorization)) return true;
+
                     // Runs only when the authorization token is missing or expired but the refresh
                     // token is still valid.
                     var RefreshResponse = await SendRequest<RefreshRequestModel, RefreshResponseModel>(new RefreshRequestModel());
@@ -214,6 +221,10 @@ namespace BellaTro.Services
                     _navigationService.ChangeMainPageToLogin();
                     await _displayService.DisplayToastNotification(ToastImageTypes.Error, "Your session has expired.");
                     return false;
+                }
+                finally
+                {
+                    _refreshLock.Release();
                 }
             }
         }

@@ -10,6 +10,7 @@ using BellaTro.Models.API.Response.Authentication;
 using BellaTro.Models.API.Response.Internal;
 using BellaTro.Models.API.Response.Profile;
 using BellaTro.Services.Interfaces;
+using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
@@ -247,13 +248,13 @@ namespace BellaTro.Services
         }
 
         /// <summary>
-        /// Lowers the cached profile's one-based API state id back to a list index. For example,
-        /// state 5 becomes index 4, and the -1 default comes back as -2.
+        /// Returns a copy of the cached profile with the one-based API state id lowered back to a
+        /// list index. For example, state 5 becomes index 4, and the -1 default comes back as -2.
         /// </summary>
         public ProfileModel GetUserProfile()
         {
             //Construct the return model
-            ProfileModel Model           = UserProfile;
+            ProfileModel Model           = JsonConvert.DeserializeObject<ProfileModel>(JsonConvert.SerializeObject(UserProfile));
 
             //Downgrade the ID by one so index matches
             Model.StateId--;

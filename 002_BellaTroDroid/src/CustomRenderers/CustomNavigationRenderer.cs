@@ -5,6 +5,7 @@ using Android.Support.V7.Widget;
 using Android.Views;
 using Android.Widget;
 using BellaTro.Views.Navigation;
+using System.Linq;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 using Xamarin.Forms.Platform.Android.AppCompat;
@@ -24,7 +25,7 @@ namespace BellaTro.Droid.CustomRenderers
 
 		IPageController PageController => Element;
 
-		Android.Support.V7.Widget.Toolbar AndroidToolbar => FindViewById<Android.Support.V7.Widget.Toolbar>(2131230910);
+		Android.Support.V7.Widget.Toolbar AndroidToolbar => Enumerable.Range(0, ChildCount).Select(GetChildAt).OfType<Android.Support.V7.Widget.Toolbar>().FirstOrDefault();
 
 		/// <summary>
 		/// The title and back button are adjusted after every layout, whatever the bar type.
@@ -52,9 +53,9 @@ namespace BellaTro.Droid.CustomRenderers
 						var child = GetChildAt(i);
 						if (!(child is Android.Support.V7.Widget.Toolbar))
 						{
-							// Every non-toolbar child is laid out from the top-left corner, so
-							// pages sit under the toolbar rather than below it.
-							child.Layout(0, 0, r, b);
+							// Every non-toolbar child is laid out over the renderer's own area from
+							// its top-left corner, so pages sit under the toolbar rather than below it.
+							child.Layout(0, 0, r - l, b - t);
 						}
 					}
 					break;

@@ -26,7 +26,6 @@ namespace BellaTro.ViewModels.Home
             _userService = userService;
             _displayService = displayService;
 
-            // Read once: each read lowers the cached profile's state id by one more.
             UserProfile = _userService.GetUserProfile();
 
             Commands.Add("UpdateProfileCommand", new Command(async _ => await UpdateProfileAsync()));
