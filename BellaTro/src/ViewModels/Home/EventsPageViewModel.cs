@@ -111,12 +111,12 @@ namespace BellaTro.ViewModels.Home
             // the popup can receive null.
             var eventDetails = AvailableEvents.SingleOrDefault(Evs => Evs.EventId == EventId);
 
-            var taketr = new Parameter[]
+            var parameters = new Parameter[]
 	            {
 		            new TypedParameter(typeof(AvailableEventModel), eventDetails),
 	            };
             
-	        await _navigationService.PushPopupAsync<EventInformationPopupViewModel>(true, taketr);
+	        await _navigationService.PushPopupAsync<EventInformationPopupViewModel>(true, parameters);
         }
 
 		async Task RequestEventAsync(int EventId)
