@@ -18,7 +18,7 @@ namespace BellaTro.Droid.Dependencies
 				var activity = context as Activity;
 				// CurrentFocus may be null, so the token can be null when nothing in the activity
 				// holds focus.
-				var token = (context as Activity).CurrentFocus?.WindowToken;
+				var token = activity.CurrentFocus?.WindowToken;
 				inputMethodManager.HideSoftInputFromWindow(token, HideSoftInputFlags.None);
 				// Clearing focus after hiding keeps a focused field from reopening the keyboard.
 				activity.Window.DecorView.ClearFocus();

@@ -89,7 +89,6 @@ namespace BellaTro.Services
                     var ResponseMessage = await Client.SendAsync(RequestMessage);
 
                     var content = await ResponseMessage.Content.ReadAsStringAsync();
-                    var statusCode = ResponseMessage.StatusCode;
 
                     // Any HTTP status is deserialized the same way, so error bodies must fit U.
                     // Success has to be read from the model, not from the status code.
@@ -140,8 +139,7 @@ namespace BellaTro.Services
                     Client.DefaultRequestHeaders.Add("User-Agent", NetworkConstants.HeaderValue_UserAgent());
                     var ResponseMessage = await Client.SendAsync(RequestMessage);
 
-                    var content = await ResponseMessage.Content.ReadAsStringAsync();
-                    var statusCode = ResponseMessage.StatusCode;
+                    await ResponseMessage.Content.ReadAsStringAsync();
 
                     // The response is returned after the client and handler are disposed. Only the
                     // status code and headers should be relied on by callers.

@@ -25,7 +25,7 @@ namespace BellaTro.Views.Popup
             // Durations are in milliseconds. On entry the popup shrinks from 1.2x to normal size
             // over 300 ms; on exit it shrinks to 0.8x over 400 ms, with the background animated as
             // well.
-            var fadeAnimation = new ScaleAnimation
+            this.Animation = new ScaleAnimation
             {
                 HasBackgroundAnimation = true,
                 //custom animation
@@ -38,7 +38,6 @@ namespace BellaTro.Views.Popup
                 ScaleIn = 1.2,
                 ScaleOut = 0.8
             };
-            this.Animation = fadeAnimation;
             //dont close when page clicked
             this.CloseWhenBackgroundIsClicked = false;
             //set background inputTransparent to true, so that the page below can respond to touch events.
